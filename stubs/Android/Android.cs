@@ -202,8 +202,13 @@ namespace Android.Content.PM
 {
 	public class PackageManager
 	{
-		// The device holds this app alone, so the manifest answers for it.
-		public PackageInfo GetPackageInfo (string packageName, int flags) => new PackageInfo { VersionCode = (int) Device.Manifest.Attribute (Device.AndroidNs + "versionCode") };
+		// The device holds this app alone, so its manifest answers.
+		public PackageInfo GetPackageInfo (string packageName, int flags)
+		{
+			if (packageName != (string) Device.Manifest.Attribute ("package"))
+				throw new ArgumentException ("Package " + packageName + " is not installed");
+			return new PackageInfo { VersionCode = (int) Device.Manifest.Attribute (Device.AndroidNs + "versionCode") };
+		}
 	}
 
 	public class PackageInfo
@@ -289,7 +294,7 @@ namespace Android.Views
 
 namespace Android.Widget
 {
-	public enum ToastLength { Short = 0, Long = 1 }
+	public enum ToastLength { Short = 0 }
 
 	public class TextView : View
 	{
